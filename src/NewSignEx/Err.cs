@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using VCERTCOMLib;
-using NewSignEx.Properties;
 
 namespace NewSignEx
 {

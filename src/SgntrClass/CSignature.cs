@@ -44,10 +44,10 @@ namespace SgntrClass
 
             try
             {
-                VCERTCOMLib.Init_Flag_t pp = VCERTCOMLib.Init_Flag_t.INIT_FIND_CERT +
-                    VCERTCOMLib.Init_Flag_t.INIT_ALL_EXPIRED_CERT + VCERTCOMLib.Init_Flag_t.INIT_ALL_OLD_CERT;
-                VCERTCOMLib.Init_Flag_t ppp = VCERTCOMLib.Init_Flag_t.INIT_LOAD_CRL_LDAP +
-                    VCERTCOMLib.Init_Flag_t.INIT_PUT_CRL_LDAP + VCERTCOMLib.Init_Flag_t.INIT_LDAP_SIGN;
+                VCERTCOMLib.Init_Flag_t pp = VCERTCOMLib.Init_Flag_t.INIT_FIND_CERT |
+                    VCERTCOMLib.Init_Flag_t.INIT_ALL_EXPIRED_CERT | VCERTCOMLib.Init_Flag_t.INIT_ALL_OLD_CERT;
+                VCERTCOMLib.Init_Flag_t ppp = VCERTCOMLib.Init_Flag_t.INIT_LOAD_CRL_LDAP |
+                    VCERTCOMLib.Init_Flag_t.INIT_PUT_CRL_LDAP | VCERTCOMLib.Init_Flag_t.INIT_LDAP_SIGN;
 
                 if (bInitMin)
                 {
