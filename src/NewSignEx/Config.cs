@@ -146,11 +146,10 @@ namespace NewSignEx
             }
             set
             {
-                // The field keeps the prefixed form, but the registry gets the value as passed in.
-                // Init later loads that unprefixed string straight into the field.
+                // The registry gets the prefixed form too, so Init loads it back unchanged.
                 d_op_crpt = string.IsNullOrEmpty(value) || value.ToLower() == "etoken" || value.ToLower() == "rutoken" || value.ToLower() == "vdtoken" || value.ToLower().StartsWith("pse://signed/") ? value : @"pse://signed/" + value;
                 if (!IsCMD)
-                    Registry.SetValue(Path.Combine(userRoot, "NewSignEx"), "OpenCryptKeyPath", value);
+                    Registry.SetValue(Path.Combine(userRoot, "NewSignEx"), "OpenCryptKeyPath", d_op_crpt);
             }
         }
         public string D_op_ca
@@ -163,7 +162,7 @@ namespace NewSignEx
             {
                 d_op_ca = string.IsNullOrEmpty(value) || value.ToLower() == "etoken" || value.ToLower() == "rutoken" || value.ToLower() == "vdtoken" || value.ToLower().StartsWith("file://") ? value : @"file://" + value;
                 if (!IsCMD)
-                    Registry.SetValue(Path.Combine(userRoot, "NewSignEx"), "OpenKeyPath", value);
+                    Registry.SetValue(Path.Combine(userRoot, "NewSignEx"), "OpenKeyPath", d_op_ca);
             }
         }
         public string Ldap
@@ -190,7 +189,7 @@ namespace NewSignEx
             {
                 d_op_crpt2 = string.IsNullOrEmpty(value) || value.ToLower() == "etoken" || value.ToLower() == "rutoken" || value.ToLower() == "vdtoken" || value.ToLower().StartsWith("pse://signed/") ? value : @"pse://signed/" + value;
                 if (!IsCMD)
-                    Registry.SetValue(Path.Combine(userRoot, "NewSignEx"), "OpenCryptKeyPath2", value);
+                    Registry.SetValue(Path.Combine(userRoot, "NewSignEx"), "OpenCryptKeyPath2", d_op_crpt2);
             }
         }
         public string D_op_ca2
@@ -203,7 +202,7 @@ namespace NewSignEx
             {
                 d_op_ca2 = string.IsNullOrEmpty(value) || value.ToLower() == "etoken" || value.ToLower() == "rutoken" || value.ToLower() == "vdtoken" || value.ToLower().StartsWith("file://") ? value : @"file://" + value;
                 if (!IsCMD)
-                    Registry.SetValue(Path.Combine(userRoot, "NewSignEx"), "OpenKeyPath2", value);
+                    Registry.SetValue(Path.Combine(userRoot, "NewSignEx"), "OpenKeyPath2", d_op_ca2);
             }
         }
         public bool IsFirstMain

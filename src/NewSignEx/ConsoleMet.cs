@@ -559,7 +559,7 @@ namespace NewSignEx
                 && cnfg.D_drive.ToLower() != "vdtoken")
             {
                 DriveInfo di = new DriveInfo(cnfg.D_drive); 
-                if (!di.IsReady)
+                if (!di.IsReady || !Directory.Exists(cnfg.D_drive))
                 {
                     throw new ScExceptions(Err.ERROR_NO_KEYDEV, "Не удалось получить путь до ключевого носителя.");
                 }
