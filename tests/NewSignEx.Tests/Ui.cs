@@ -36,8 +36,10 @@ namespace NewSignEx.Tests
                 timer.Stop();
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
-            thread.Join();
+            if (!thread.Join(120000))
+                throw new TimeoutException("A window was left unanswered.");
             if (error != null)
                 throw new Exception(error.Message, error);
         }
@@ -61,7 +63,18 @@ namespace NewSignEx.Tests
                 else if (dicAnswers.TryGetValue(sName, out answer))
                 {
                     dicAnswers.Remove(sName);
-                    f.BeginInvoke(answer, f);
+                    f.BeginInvoke((Action)(() =>
+                    {
+                        try
+                        {
+                            answer(f);
+                        }
+                        catch (Exception e)
+                        {
+                            lstMessages.Add(e.ToString());
+                            f.Close();
+                        }
+                    }));
                 }
             }
         }
