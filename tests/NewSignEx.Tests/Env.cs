@@ -131,9 +131,9 @@ namespace NewSignEx.Tests
             return Run(aArgs.Concat(aStore).ToArray());
         }
 
-        public static string ReadLog(string aPath, int aCodePage = 1251)
+        public static string ReadLog(string aPath)
         {
-            return File.ReadAllText(aPath, Encoding.GetEncoding(aCodePage));
+            return File.ReadAllText(aPath, Encoding.GetEncoding(1251));
         }
     }
 }
