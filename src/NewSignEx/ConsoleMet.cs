@@ -77,8 +77,8 @@ namespace NewSignEx
             }
             catch (Exception x)
             {
-                // The partial output is removed so that the finally block in DoCommand finds no
-                // ".temp" file and does not overwrite the source with a truncated result.
+                // The partial output is removed so that no truncated result is left beside the
+                // source.
                 File.Delete(FileOut);
                 throw new ScExceptions(Err.ERROR_DECOMP, "Ошибка распаковки файла \r\n" + x.Message);
             }
@@ -292,16 +292,16 @@ namespace NewSignEx
         }
         #region Выбор типа операции
         /// <summary>
-        /// Runs the current action on one file. Results are written to "&lt;name&gt;.temp" and, in
-        /// the finally block, moved over the source, so on success the original is replaced in
-        /// place. Errors are stored in the ProcFile rather than thrown, so the remaining files are
-        /// still processed.
+        /// Runs the current action on one file. Results are written to "&lt;name&gt;.temp" and, when
+        /// the action succeeds, moved over the source, so the original is replaced in place; on an
+        /// error the source stays as it was. Errors are stored in the ProcFile rather than thrown,
+        /// so the remaining files are still processed.
         /// </summary>
         public void DoCommand(ProcFile pfile)
         {
             pfile.ErrCode = 0;
-            // Every step in a chain uses this one temp name; each FileReplacer call moves it back
-            // onto the source before the next step writes it again.
+            // A chain keeps each step's result in "<name>.temp2" for the next step, so the source
+            // is replaced only by the last step's result.
             string fileOut = pfile.file.FullName + ".temp";
             try
             {
@@ -320,8 +320,8 @@ namespace NewSignEx
                             pfile.resultLog = "\tИД КА:"+pfile.NameKAID + "\tОписание КА:"+pfile.sign_owner;
                         break;
                     case ACTS.CHECK_CA:
-                        // Checking writes no output, so no ".temp" file exists and the finally
-                        // block leaves the file as it is.
+                        // Checking writes no output, so no ".temp" file exists and the file is
+                        // left as it is.
                         sgntr.CheckFileCA(pfile.file.FullName, false, out pfile.NameKAID, out pfile.sign_owner, out pfile.CaDate);
                         pfile.result = "КА верен";
                         if ((cnfg.isCMD) || (cnfg.log != null))
@@ -349,8 +349,8 @@ namespace NewSignEx
                         // compress, and DCRPT undoes the steps in reverse by decrypting and then
                         // checking for the GZip header.
                         Compress2(pfile.file.FullName, fileOut);
-                        FileReplacer(fileOut, pfile.file.FullName);
-                        sgntr.EncryptFile(pfile.file.FullName, fileOut, certs);
+                        FileReplacer(fileOut, fileOut + "2");
+                        sgntr.EncryptFile(fileOut + "2", fileOut, certs);
                         pfile.result = "Сжат и зашифрован";
                         if ((cnfg.isCMD) || (cnfg.log != null))
                             pfile.resultLog =
@@ -358,10 +358,9 @@ namespace NewSignEx
                         break;
                     case ACTS.DCRPT:
                         sgntr.DecryptFile(pfile.file.FullName, fileOut);
-                        FileReplacer(fileOut, pfile.file.FullName);
-                        // DecompressData returns in fileOut, which the finally block moves over
-                        // the source.
-                        DecompressData(pfile.file.FullName, fileOut);
+                        FileReplacer(fileOut, fileOut + "2");
+                        // DecompressData returns in fileOut, which is then moved over the source.
+                        DecompressData(fileOut + "2", fileOut);
                         pfile.result = "Расшифрован";
                         break;
                     case ACTS.SET_ATT:
@@ -372,13 +371,12 @@ namespace NewSignEx
                         break;
                     case ACTS.TO_CRYPT:
                         // The order is sign, compress, encrypt, and the signature covers the plain
-                        // content; each step's output replaces the source before the next step
-                        // reads it.
+                        // content; each step reads the previous step's output.
                         sgntr.signFile(pfile.file.FullName, fileOut);
-                        FileReplacer(fileOut, pfile.file.FullName);
-                        Compress2(pfile.file.FullName, fileOut);
-                        FileReplacer(fileOut, pfile.file.FullName);
-                        sgntr.EncryptFile(pfile.file.FullName, fileOut, certs);
+                        FileReplacer(fileOut, fileOut + "2");
+                        Compress2(fileOut + "2", fileOut);
+                        FileReplacer(fileOut, fileOut + "2");
+                        sgntr.EncryptFile(fileOut + "2", fileOut, certs);
                         pfile.result = "КА установлен, сжат и зашифрован";
                         if ((cnfg.isCMD) || (cnfg.log != null))
                         {
@@ -452,6 +450,7 @@ namespace NewSignEx
                         pfile.result = "Файл зашифрован на " + enc_abons;
                         break;
                 }
+                FileReplacer(fileOut, pfile.file.FullName);
             }
             #region Catch-finally
             catch (SignatureException o)
@@ -470,9 +469,10 @@ namespace NewSignEx
             }
             finally
             {
-                // Runs on failure too: if a step left a complete ".temp", it still replaces the
-                // source. DecompressFile2 deletes its own partial output on error.
-                FileReplacer(fileOut, pfile.file.FullName);
+                // After an error the ".temp" holds at most a partial or stale result; while the
+                // source is there, it is dropped and the source keeps its content.
+                if (pfile.IsError && File.Exists(pfile.file.FullName)) File.Delete(fileOut);
+                File.Delete(fileOut + "2");
             }
             #endregion
         }
@@ -526,7 +526,7 @@ namespace NewSignEx
             // exist throws.
             if (flName.Contains("?") || flName.Contains("*"))
             {
-                foreach (string sourceDir in Directory.GetFiles(dirName, flName))
+                foreach (string sourceDir in Directory.GetFiles(String.IsNullOrEmpty(dirName) ? "." : dirName, flName))
                 {
                     if (File.Exists(sourceDir))
                     {
@@ -717,6 +717,7 @@ namespace NewSignEx
                 throw new ScExceptions(Err.ERROR_WARNING, "Отсутствуют файлы в перечне.");
             foreach (string flName in fList)
             {
+                if (String.IsNullOrWhiteSpace(flName)) continue;
                 ParseExpr(files, flName);
             }
         }

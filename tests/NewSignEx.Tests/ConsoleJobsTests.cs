@@ -24,6 +24,9 @@ namespace NewSignEx.Tests
         [Fact]
         public void Compress_and_decompress_in_place()
         {
+            File.WriteAllText(sFile + ".temp", "left by an earlier run");
+            Assert.Equal(503, Env.Run("-y", "-f" + sFile));
+            Assert.Equal(aOriginal, File.ReadAllBytes(sFile));
             Assert.Equal(0, Env.Run("-y", "-f" + sFile));
             Assert.Equal(new byte[] { 31, 139 }, File.ReadAllBytes(sFile).Take(2));
             Assert.Equal(0, Env.Run("-x", "-f" + sFile));

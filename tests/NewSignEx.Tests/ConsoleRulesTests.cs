@@ -45,6 +45,23 @@ namespace NewSignEx.Tests
         }
 
         [Fact]
+        public void Mask_without_folder_is_read_in_the_current_folder()
+        {
+            string sFile = Env.NewFile("a.txt", "a");
+            string sCurrent = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(sFile));
+            try
+            {
+                Assert.Equal(0, Env.Run("-y", "-f*.txt"));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(sCurrent);
+            }
+            Assert.Equal(31, File.ReadAllBytes(sFile)[0]);
+        }
+
+        [Fact]
         public void Key_device_must_be_ready()
         {
             string sFile = Env.NewFile("a.txt", "a");
