@@ -176,6 +176,7 @@ namespace NewSignEx
                         // The dialog fills meth.certs through the form reference; the list is
                         // reset just before so recipients from an earlier run are not reused.
                         dictInput.ShowDialog();
+                        dictInput.Dispose();
                         // Closing the dialog with no recipient aborts the whole run before any
                         // file is touched.
                         if (meth.certs.Count == 0)
@@ -232,10 +233,6 @@ namespace NewSignEx
                             , p.IsError?"Есть ошибки" : "Обработан", p.result, p.sign_owner }));
                         listView1.Items[index].Name = p.file.FullName;
                     }
-
-                    // On an exception the cursor is not reset here and ActivateMenu is skipped,
-                    // since both sit inside the try.
-                    this.Cursor = Cursors.Default;
                 }
                 finally
                 {
@@ -243,8 +240,10 @@ namespace NewSignEx
                     {
                         meth.sgntr.Dispose();
                     }
+                    // Also after an error, so the wait cursor and the menu follow the list again.
+                    this.Cursor = Cursors.Default;
+                    ActivateMenu();
                 }
-                ActivateMenu();
             }
             catch (ScExceptions ex)
             {
