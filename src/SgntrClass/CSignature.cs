@@ -44,15 +44,15 @@ namespace SgntrClass
 
             try
             {
-                VCERTCOMLib.Init_Flag_t pp = VCERTCOMLib.Init_Flag_t.INIT_FIND_CERT |
+                VCERTCOMLib.Init_Flag_t localFlags = VCERTCOMLib.Init_Flag_t.INIT_FIND_CERT |
                     VCERTCOMLib.Init_Flag_t.INIT_ALL_EXPIRED_CERT | VCERTCOMLib.Init_Flag_t.INIT_ALL_OLD_CERT;
-                VCERTCOMLib.Init_Flag_t ppp = VCERTCOMLib.Init_Flag_t.INIT_LOAD_CRL_LDAP |
+                VCERTCOMLib.Init_Flag_t ldapFlags = VCERTCOMLib.Init_Flag_t.INIT_LOAD_CRL_LDAP |
                     VCERTCOMLib.Init_Flag_t.INIT_PUT_CRL_LDAP | VCERTCOMLib.Init_Flag_t.INIT_LDAP_SIGN;
 
                 if (bInitMin)
                 {
-                    pp |= VCERTCOMLib.Init_Flag_t.INIT_MINIMUM;
-                    ppp |= VCERTCOMLib.Init_Flag_t.INIT_MINIMUM;
+                    localFlags |= VCERTCOMLib.Init_Flag_t.INIT_MINIMUM;
+                    ldapFlags |= VCERTCOMLib.Init_Flag_t.INIT_MINIMUM;
                 }
 
 
@@ -68,11 +68,11 @@ namespace SgntrClass
 
                     if (String.IsNullOrEmpty(sSecretKeyPath))
                     {
-                        lp.flag = pp;
+                        lp.flag = localFlags;
                     }
                     else
                     {
-                        lp.flag = ppp;
+                        lp.flag = ldapFlags;
                         lp.ldap = sSecretKeyPath;
                     }
                     if (!String.IsNullOrEmpty(sOpenKeyPath))
@@ -83,7 +83,7 @@ namespace SgntrClass
                 }
                 else
                 {
-                    clsVCert.Initialize("MY", pp);
+                    clsVCert.Initialize("MY", localFlags);
                 }
             }
             catch (System.Exception Err)
@@ -123,16 +123,13 @@ namespace SgntrClass
         public void EncryptFile(string aSrcFile, string aDestFile, string abonent)
         {
 
-            FindParamClass lFPar = new FindParamClass();
             EncryptParamClass lCPar = new EncryptParamClass();
-            CertificateClass lCert;
 
             CertificateClass[] Receivers = new CertificateClass[1];
             Receivers[0] = new CertificateClass();
-            lCert = new CertificateClass();
 
             Receivers[0].subject = abonent;
-            Receivers[0].fields = (VCERTCOMLib.Certinfo_t)VCERTCOMLib.Certinfo_t.INFO_KEYID;
+            Receivers[0].fields = VCERTCOMLib.Certinfo_t.INFO_KEYID;
             lCPar.Receivers = Receivers;
 
             lCPar.flag = EncryptParamFlag_t.ENCRYPT_TO_ISSUER_CERT | EncryptParamFlag_t.ENCRYPT_NO_PAYLOAD;
@@ -320,17 +317,14 @@ namespace SgntrClass
         public void EncryptMem(byte[] abBuffer, string abonent, out byte[] abCryptedBuffer)
         {
 
-            FindParamClass lFPar = new FindParamClass();
             EncryptParamClass lCPar = new EncryptParamClass();
-            CertificateClass lCert;
             object ss = new object();
 
             CertificateClass[] Receivers = new CertificateClass[1];
             Receivers[0] = new CertificateClass();
-            lCert = new CertificateClass();
 
             Receivers[0].subject = abonent;
-            Receivers[0].fields = (VCERTCOMLib.Certinfo_t)VCERTCOMLib.Certinfo_t.INFO_KEYID;
+            Receivers[0].fields = VCERTCOMLib.Certinfo_t.INFO_KEYID;
             lCPar.Receivers = Receivers;
 
             lCPar.flag = EncryptParamFlag_t.ENCRYPT_TO_ISSUER_CERT | EncryptParamFlag_t.ENCRYPT_NO_PAYLOAD;
@@ -352,7 +346,6 @@ namespace SgntrClass
         {
             int i;
 
-            FindParamClass lFPar = new FindParamClass();
             EncryptParamClass lCPar = new EncryptParamClass();
             object ss = new object();
 
@@ -361,7 +354,7 @@ namespace SgntrClass
             {
                 Receivers[i] = new CertificateClass();
                 Receivers[i].subject = abonents[i];
-                Receivers[i].fields = (VCERTCOMLib.Certinfo_t)VCERTCOMLib.Certinfo_t.INFO_KEYID;
+                Receivers[i].fields = VCERTCOMLib.Certinfo_t.INFO_KEYID;
             }
             lCPar.Receivers = Receivers;
             lCPar.flag = EncryptParamFlag_t.ENCRYPT_TO_ISSUER_CERT | EncryptParamFlag_t.ENCRYPT_NO_PAYLOAD;
@@ -518,7 +511,7 @@ namespace SgntrClass
             {
                 Receivers[i] = new CertificateClass();
                 Receivers[i].subject = alstCertificats[i].Certificate;
-                Receivers[i].fields = (VCERTCOMLib.Certinfo_t)VCERTCOMLib.Certinfo_t.INFO_KEYID;
+                Receivers[i].fields = VCERTCOMLib.Certinfo_t.INFO_KEYID;
             }
             lCPar.Receivers = Receivers;
             lCPar.flag = EncryptParamFlag_t.ENCRYPT_TO_ISSUER_CERT | EncryptParamFlag_t.ENCRYPT_NO_PAYLOAD;
