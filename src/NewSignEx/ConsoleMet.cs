@@ -237,8 +237,8 @@ namespace NewSignEx
 
                         // Once any file fails in a multi-file run the code stays 404; later
                         // successes cannot reset it.
-                        if (retCode != 404) retCode = item.ErrCode;
-                        if (item.ErrCode != 0 && Files_Proc.Count > 1) retCode = 404;
+                        if (retCode != (int)Err.ERROR_ERROR_EXISTS) retCode = item.ErrCode;
+                        if (item.ErrCode != 0 && Files_Proc.Count > 1) retCode = (int)Err.ERROR_ERROR_EXISTS;
                         if (item.ErrCode != 0 && Files_Proc.Count == 1) retCode = item.ErrCode;
                         // For a single file that failed without a numeric code, -1 is returned so
                         // the failure is not reported as 0.
