@@ -538,7 +538,7 @@ namespace SgntrClass
         public override void GetCertList(List<CCertificate> alstCerts)
         {
             VCERTCOMLib.FindParamClass FindPar = new FindParamClass();
-            object AsoicCerts = null;
+            object FoundCerts = null;
             FindPar.flag = FindParamFlag_t.FIND_BY_SUBJECT | FindParamFlag_t.FIND_NO_CHECK;
             FindPar.info = Certinfo_t.INFO_ALL;
             FindPar.certTemplate = new CertificateClass();
@@ -546,7 +546,7 @@ namespace SgntrClass
 
             try
             {
-                clsVCert.FindCert(FindPar, ref AsoicCerts);
+                clsVCert.FindCert(FindPar, ref FoundCerts);
             }
             catch (System.Exception Err)
             {
@@ -555,7 +555,7 @@ namespace SgntrClass
                 throw new SignatureException("Ошибка получения списка сертификатов." + "\r\n" + s, (Int16)nErr);
             }
 
-            object[] CertArray = (object[])AsoicCerts;
+            object[] CertArray = (object[])FoundCerts;
             CCertificate oCert;
             foreach (object v in CertArray)
             {
